@@ -616,7 +616,7 @@ namespace LanmeVio
             {
                 string installPath = System.Web.HttpContext.Current.Server.MapPath("~\\_layouts\\images");
                 if (trace) lit += "<br>Image Path=" + installPath;
-                if (System.IO.File.Exists(installPath+@"\AEBirthdayWebpart\star.gif"))
+                if (System.IO.File.Exists(installPath+@"\LanmeVio\star.gif"))
                 {
                     blinkingStar = "/_layouts/images/LanmeVio/star.gif";
                     if(trace)lit+="<br>custom Star used";
@@ -1077,7 +1077,7 @@ namespace LanmeVio
 
                                             if (customDOBfmt == "ddmmyy")
                                             {
-                                                ubd = userDate;
+                                                tubd = userDate;
                                                 if (_AnniversaryYears > 1)
                                                 {
                                                     TimeSpan tsp = DateTime.Now - userDate;
