@@ -12,10 +12,13 @@ namespace LanmeVio.Host
 {
     public class Host : MarshalByRefObject
     {
-        // usage: LanmeVio.Host.exe [page [query]], in the example folder below the current one
+        // usage: LanmeVio.Host.exe [page [query]]..., in the example folder below the current one; each further page and
+        // query is a further request in the same application
         public static void Main(string[] args)
         {
-            Console.Write(Start(Path.GetFullPath("example")).Process(args.Length > 0 ? args[0] : "Default.aspx", args.Length > 1 ? args[1] : ""));
+            Host host = Start(Path.GetFullPath("example"));
+            for (int i = 0; i == 0 || i < args.Length; i += 2)
+                Console.Write(host.Process(i < args.Length ? args[i] : "Default.aspx", i + 1 < args.Length ? args[i + 1] : ""));
         }
 
         // the ASP.NET application of a site folder; it loads this host and the web part from the site's bin

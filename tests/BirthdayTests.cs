@@ -23,5 +23,35 @@ namespace LanmeVio.Tests
             string star = Regex.Match(part, "/WebResource.axd\\?([^']*)").Groups[1].Value.Replace("&amp;", "&");
             Assert.StartsWith("GIF", site.Process("WebResource.axd", star));
         }
+
+        [Fact]
+        public void TheWindowIsTheCurrentMonthOrStartsAtTheSitesDaysPast()
+        {
+            DateTime first = DateTime.Today.AddDays(1 - DateTime.Today.Day);
+            string page = Start(Part("M", "OnlyCurrentMonth='true' DaysPast='0' DaysToShow='0' Template='PreferredName;SPS-Birthday'")
+                    + Part("P", "DaysPast='0' DaysToShow='0' Template='PreferredName;SPS-Birthday'"), "<add key='AEBD_DaysPast' value='40' />",
+                Person("first", "SPS-Birthday='" + Day(first) + "'"), Person("last", "SPS-Birthday='" + Day(first.AddMonths(1).AddDays(-1)) + "'"),
+                Person("before", "SPS-Birthday='" + Day(first.AddDays(-1)) + "'"), Person("ago", "SPS-Birthday='" + Day(-40) + "'"))
+                .Process("Default.aspx", "");
+
+            Assert.Matches("First.*Last", page.Of("M").Replace("\n", ""));
+            Assert.DoesNotContain("Before", page.Of("M"));
+            Assert.Contains("Ago", page.Of("P"));
+        }
+
+        [Fact]
+        public void ACustomDdmmyyBirthdayShowsTheAgeAndRoundBirthdaysOnlyWithAnniversaryYears()
+        {
+            DateTime thirty = DateTime.Today.AddDays(2).AddYears(-30), fortyOne = DateTime.Today.AddDays(1).AddYears(-41);
+            string page = Start(Part("All", "Template='PreferredName;Birthdate'") + Part("Round", "AnniversaryYears='10' Template='PreferredName;Birthdate'"),
+                "<add key='AEBD_Birthdate' value='Birthdate' /><add key='AEBD_BirthdayFormat' value='ddmmyy' />",
+                Person("anna", "Birthdate='" + thirty.ToString("ddMMyy") + "'"), Person("ben", "Birthdate='" + fortyOne.ToString("ddMMyy") + "'"))
+                .Process("Default.aspx", "");
+
+            Assert.Contains(thirty.ToString("MMMM dd") + " - " + (DateTime.Today.Year - thirty.Year) + " years", page.Of("All"));
+            Assert.Contains(fortyOne.ToString("MMMM dd") + " - " + (DateTime.Today.Year - fortyOne.Year) + " years", page.Of("All"));
+            Assert.Contains("Anna", page.Of("Round"));
+            Assert.DoesNotContain("Ben", page.Of("Round"));
+        }
     }
 }

@@ -1,7 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
-using LanmeVio.Host;
+using Xunit;
+
+// one ASP.NET application starts at a time: Mono's hosting is not safe to start from several threads at once
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace LanmeVio.Tests
 {
@@ -9,6 +12,13 @@ namespace LanmeVio.Tests
     // test's settings, and a stand-in farm with the test's profiles; requests go through the example's host.
     static class Site
     {
+        static readonly string Root = Path.Combine(Path.GetTempPath(), "lanmevio-tests");
+
+        static Site()
+        {
+            if (Directory.Exists(Root)) Directory.Delete(Root, true);
+        }
+
         public static Host.Host Start(string parts, string settings = "", params string[] profiles)
         {
             return Host.Host.Start(Make(parts, settings, profiles));
@@ -16,7 +26,7 @@ namespace LanmeVio.Tests
 
         public static string Make(string parts, string settings = "", params string[] profiles)
         {
-            string dir = Path.Combine(Path.GetTempPath(), "lanmevio-test-" + Guid.NewGuid().ToString("N"));
+            string dir = Path.Combine(Root, Guid.NewGuid().ToString("N"));
             string example = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "example");
             string page = File.ReadAllText(Path.Combine(example, "Default.aspx"));
             int zone = page.IndexOf('>', page.IndexOf("<asp:PlaceHolder")) + 1;
@@ -32,7 +42,7 @@ namespace LanmeVio.Tests
             return "<farm><site url='http://intranet.test' user='TEST\\anna' />"
                 + "<group name='Group A' members='TEST\\anna' /><group name='Group B' members='TEST\\ben' />"
                 + "<directoryGroup name='TEST\\sales' members='TEST\\clara' />"
-                + String.Concat(new[] { "AccountName", "PreferredName", "LastName", "WorkEmail", "PictureURL", "PersonalSpace", "WebSite", "Notes", "Birthdate", "Hired" }
+                + String.Concat(new[] { "AccountName", "PreferredName", "LastName", "Department", "WorkEmail", "PictureURL", "PersonalSpace", "WebSite", "Notes", "Birthdate", "Hired" }
                     .Select(p => "<property name='" + p + "' displayName='" + p + " label' />"))
                 + "<property name='SPS-Birthday' displayName='Birthday' type='date' /><property name='SPS-HireDate' displayName='Hire date' type='date' />"
                 + String.Concat(profiles) + "</farm>";
