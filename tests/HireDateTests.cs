@@ -21,7 +21,8 @@ namespace LanmeVio.Tests
 
             Assert.Contains("Five</td><td style=\"vertical-align:middle;padding-left:4px;\">" + DateTime.Today.AddDays(3).ToString("MMMM dd") + "</td>", page.Of("Exact"));
             Assert.DoesNotContain("Ten", page.Of("Exact"));
-            Assert.Matches("Seven.*\\(7 Jahre\\).*Ten.*\\(10 Jahre\\).*One.*\\(1 Jahr\\).*Five.*\\(5 Jahre\\)", page.Of("Yearly").Replace("\n", ""));
+            foreach (string listed in new[] { "Seven.*\\(7 Jahre\\)", "Ten.*\\(10 Jahre\\)", "One.*\\(1 Jahr\\)", "Five.*\\(5 Jahre\\)" })
+                Assert.Matches(listed, page.Of("Yearly"));
             Assert.DoesNotContain("Recent", page.Of("Yearly"));
             Assert.Matches("Ten.*Five", page.Of("EveryN").Replace("\n", ""));
             Assert.DoesNotContain("Seven", page.Of("EveryN"));

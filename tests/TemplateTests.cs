@@ -36,8 +36,10 @@ namespace LanmeVio.Tests
                 "", people).Process("Default.aspx", "");
             string user = Start(Part("U", "Template='PreferredName;SPS-Birthday;PersonalSpace;AccountName'"),
                 "<add key='AEBD_MySite' value='http://my/Person.aspx?u={user}' />", people).Process("Default.aspx", "");
-            string account = Start(Part("A", "Template='PreferredName;SPS-Birthday;PersonalSpace;AccountName'"),
+            string person = Start(Part("P", "Template='PreferredName;SPS-Birthday;PersonalSpace;AccountName'"),
                 "<add key='AEBD_MySite' value='http://my/person.aspx?accountname=' />", people).Process("Default.aspx", "");
+            string account = Start(Part("A", "Template='PreferredName;SPS-Birthday;PersonalSpace;AccountName'"),
+                "<add key='AEBD_MySite' value='http://my/Person.aspx?a={accountname}' />", people).Process("Default.aspx", "");
 
             Assert.Contains("<a href='/personal/anna/' title='My Site..' target=_blank>Visit me</a>", page.Of("Text"));
             Assert.Single(page.Of("Text").Split(new[] { "<a " }, StringSplitOptions.None), s => s.Contains("Visit me"));
@@ -49,7 +51,8 @@ namespace LanmeVio.Tests
             Assert.Contains("<a href='/personal/anna/' title='My Site..'>Anna</a>", page.Of("Pref"));
             Assert.Contains("<a href='http://intranet.test/person.aspx?user=anna' title='My Site..'>Profile</a>", page.Of("ToProfile"));
             Assert.Contains("<a href='http://my/Person.aspx?u=anna' title='My Site..'>My Site</a>", user.Of("U"));
-            Assert.Contains("<a href='http://my/person.aspx?accountname=anna' title='My Site..'>My Site</a>", account.Of("A"));
+            Assert.Contains("<a href='http://my/person.aspx?accountname=anna' title='My Site..'>My Site</a>", person.Of("P"));
+            Assert.Contains("<a href='http://my/Person.aspx?a=TEST\\anna' title='My Site..'>My Site</a>", account.Of("A"));
         }
 
         [Fact]
