@@ -1,5 +1,5 @@
-// A short console host for the example site (Mono's Debian xsp4 does not start with Mono 6.8): it runs one page
-// request in a site folder through ASP.NET (System.Web.Hosting.ApplicationHost) and prints the page's HTML.
+// A short console host for the example site (Mono's Debian xsp4 does not start with Mono 6.8): it runs page requests
+// in a site folder through ASP.NET (System.Web.Hosting.ApplicationHost) and prints the HTML that they return.
 using System;
 using System.IO;
 using System.Reflection;
