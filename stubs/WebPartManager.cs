@@ -30,7 +30,7 @@ namespace System.Web.UI.WebControls.WebParts
         {
             base.OnInit(e);
             Page.Items[typeof(WebPartManager)] = this;
-            Page.InitComplete += delegate { Restore(Page); };
+            Page.InitComplete += delegate { Restore(Page, Stored()); };
             Page.PreRenderComplete += delegate { Save(); };
         }
 
@@ -55,14 +55,14 @@ namespace System.Web.UI.WebControls.WebParts
             return lines;
         }
 
-        private void Restore(Control parent)
+        private void Restore(Control parent, List<string[]> stored)
         {
             foreach (Control c in parent.Controls)
             {
                 if (c is Microsoft.SharePoint.WebPartPages.WebPart)
                 {
                     Dictionary<PropertyInfo, object> values = new Dictionary<PropertyInfo, object>();
-                    foreach (string[] line in Stored())
+                    foreach (string[] line in stored)
                     {
                         PropertyInfo p = c.GetType().GetProperty(line[1]);
                         if (line[0] == c.ID && p != null)
@@ -71,7 +71,7 @@ namespace System.Web.UI.WebControls.WebParts
                     foreach (PropertyInfo p in Personalizable(c)) values[p] = p.GetValue(c, null);
                     loaded[c] = values;
                 }
-                Restore(c);
+                Restore(c, stored);
             }
         }
 

@@ -34,15 +34,11 @@ namespace LanmeVio.Tests
                 + Part("Pref", "MySiteLink='PreferredName' Template='PreferredName;SPS-Birthday;PersonalSpace'")
                 + Part("ToProfile", "SiteName='http://intranet.test' MySiteLink='Profile/myprofile' Template='PreferredName;SPS-Birthday;PersonalSpace;!AccountName'"),
                 "", people).Process("Default.aspx", "");
-            string user = Start(Part("U", "Template='PreferredName;SPS-Birthday;PersonalSpace;AccountName'"),
-                "<add key='AEBD_MySite' value='http://my/Person.aspx?u={user}' />", people).Process("Default.aspx", "");
-            string person = Start(Part("P", "Template='PreferredName;SPS-Birthday;PersonalSpace;AccountName'"),
-                "<add key='AEBD_MySite' value='http://my/person.aspx?accountname=' />", people).Process("Default.aspx", "");
-            string account = Start(Part("A", "Template='PreferredName;SPS-Birthday;PersonalSpace;AccountName'"),
-                "<add key='AEBD_MySite' value='http://my/Person.aspx?a={accountname}' />", people).Process("Default.aspx", "");
+            Func<string, string> siteWide = mySite => Start(Part("M", "Template='PreferredName;SPS-Birthday;PersonalSpace;AccountName'"),
+                "<add key='AEBD_MySite' value='" + mySite + "' />", people).Process("Default.aspx", "").Of("M");
 
             Assert.Contains("<a href='/personal/anna/' title='My Site..' target=_blank>Visit me</a>", page.Of("Text"));
-            Assert.Single(page.Of("Text").Split(new[] { "<a " }, StringSplitOptions.None), s => s.Contains("Visit me"));
+            Assert.DoesNotContain("href='&nbsp;'", page.Of("Text"));
             Assert.Contains("<a href='/personal/anna/' title='My Site..'><img hspace=4 src='/WebResource.axd", page.Of("Gif"));
             Assert.Contains("<a href='/personal/anna/' title='My Site..'><img src='/me.png' border=0 title='My Site..'></a>", page.Of("Img"));
             Assert.Contains("<a href='/personal/anna/' title='My Site..'>Annason</a>", page.Of("Last"));
@@ -50,9 +46,9 @@ namespace LanmeVio.Tests
             Assert.DoesNotContain(">My Site<", page.Of("Last"));
             Assert.Contains("<a href='/personal/anna/' title='My Site..'>Anna</a>", page.Of("Pref"));
             Assert.Contains("<a href='http://intranet.test/person.aspx?user=anna' title='My Site..'>Profile</a>", page.Of("ToProfile"));
-            Assert.Contains("<a href='http://my/Person.aspx?u=anna' title='My Site..'>My Site</a>", user.Of("U"));
-            Assert.Contains("<a href='http://my/person.aspx?accountname=anna' title='My Site..'>My Site</a>", person.Of("P"));
-            Assert.Contains("<a href='http://my/Person.aspx?a=TEST\\anna' title='My Site..'>My Site</a>", account.Of("A"));
+            Assert.Contains("<a href='http://my/Person.aspx?u=anna' title='My Site..'>My Site</a>", siteWide("http://my/Person.aspx?u={user}"));
+            Assert.Contains("<a href='http://my/Person.aspx?a=TEST\\anna' title='My Site..'>My Site</a>", siteWide("http://my/Person.aspx?a={accountname}"));
+            Assert.Contains("<a href='http://my/person.aspx?accountname=anna' title='My Site..'>My Site</a>", siteWide("http://my/person.aspx?accountname="));
         }
 
         [Fact]
