@@ -16,6 +16,9 @@ namespace LanmeVio.Tests
 
         static Site()
         {
+            // each application watches its files with inotify instances that are never freed, and the tests start more
+            // applications than a user may have instances: once they run out, a request never ends
+            Environment.SetEnvironmentVariable("MONO_MANAGED_WATCHER", "disabled");
             if (Directory.Exists(Root)) Directory.Delete(Root, true);
         }
 
