@@ -224,8 +224,8 @@ namespace LanmeVio
         private string lit = "";
         private bool trace = false;
         LiteralControl headText;
-        int thumbHeight;
         int thumbWidth;
+        int thumbHeight;
         private ArrayList ColumnNames = new ArrayList();
         private int personalSpaceColumn = -1;
         private int accountNameColumn = -1;
@@ -286,9 +286,9 @@ namespace LanmeVio
                                 if (trace) lit += "<br>image=" + s;
 
                                 string w = "";
-                                if (thumbHeight != 0) w = " width=" + thumbHeight;
+                                if (thumbWidth != 0) w = " width=" + thumbWidth;
 
-                                if (thumbWidth > 0) w += " height=" + thumbWidth;
+                                if (thumbHeight > 0) w += " height=" + thumbHeight;
 
                                 if (!String.IsNullOrEmpty(AESDImagePath))
                                 {
@@ -315,9 +315,9 @@ namespace LanmeVio
                             else if (!String.IsNullOrEmpty(_DefaultThumbnail))
                             {
                                 string w = "";
-                                if (thumbHeight != 0) w = " width=" + thumbHeight;
+                                if (thumbWidth != 0) w = " width=" + thumbWidth;
 
-                                if (thumbWidth > 0) w += " height=" + thumbWidth;
+                                if (thumbHeight > 0) w += " height=" + thumbHeight;
 
                                 string bd = "";
                                 if (userImgBorder) bd = " style='border:1px solid silver;padding:2px'";
@@ -553,15 +553,15 @@ namespace LanmeVio
         /// </summary>
         protected override void CreateChildControls()
         {
-            this.thumbHeight = this._ThumbnailHeight;
+            this.thumbWidth = this._ThumbnailHeight;
             trace = this._ThumbnailHeight == 9999;
             if (trace)
-                thumbHeight = 32;
+                thumbWidth = 32;
 
-            if (thumbHeight >= 1000)
+            if (thumbWidth >= 1000)
             {
-                this.thumbWidth = this.thumbHeight % 100;
-                this.thumbHeight = this.thumbHeight / 100;
+                this.thumbHeight = this.thumbWidth % 100;
+                this.thumbWidth = this.thumbWidth / 100;
             }
             mySiteLink = _MySiteLink;
 
