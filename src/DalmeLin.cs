@@ -857,69 +857,62 @@ namespace LanmeVio
                 }
                 else
                 {
-                    SPSecurity.CodeToRunElevated GroupAccess = null;
+                    string group = _GroupFilter;
+                    bool elevated = false;
+                    if (group.EndsWith("/elevated"))
                     {
-                        string group = _GroupFilter;
-                        bool elevated = false;
-                        if (group.EndsWith("/elevated"))
+                        elevated = true;
+                        group = group.Replace("/elevated", "");
+                    }
+                    if (elevated)
+                    {
+                        Microsoft.SharePoint.SPSecurity.RunWithElevatedPrivileges(delegate()
                         {
-                            elevated = true;
-                            group = group.Replace("/elevated", "");
-                        }
-                        if (elevated)
-                        {
-                            if (GroupAccess == null)
+                            using (SPSite site = new SPSite(myWeb.Site.Url))
                             {
-                                GroupAccess = delegate()
+                                using (SPWeb web = site.OpenWeb())
                                 {
-                                    using (SPSite site = new SPSite(myWeb.Site.Url))
+                                    try
                                     {
-                                        using (SPWeb web = site.OpenWeb())
+                                        string[] gsp = group.Split(new char[] { ';' });
+                                        for (int gi = 0; gi < gsp.Length; gi++)
                                         {
-                                            try
+                                            if (trace) lit += "<br>resolving group (elevated):" + gsp[gi];
+                                            SPGroup gr = web.Groups[gsp[gi]];
+                                            foreach (SPUser user in gr.Users)
                                             {
-                                                string[] gsp = group.Split(new char[] { ';' });
-                                                for (int gi = 0; gi < gsp.Length; gi++)
-                                                {
-                                                    if (trace) lit += "<br>resolving group (elevated):" + gsp[gi];
-                                                    SPGroup gr = web.Groups[gsp[gi]];
-                                                    foreach (SPUser user in gr.Users)
-                                                    {
-                                                        if (trace) lit += "<br>-" + user.Name + "; " + user.LoginName;
-                                                        GroupMemberNames.Add(user.LoginName.ToLower());
-                                                    }
-                                                }
-                                            }
-                                            catch (Exception exc)
-                                            {
-                                                lit += "<br>Group Filter Error: " + exc.Message;
+                                                if (trace) lit += "<br>-" + user.Name + "; " + user.LoginName;
+                                                GroupMemberNames.Add(user.LoginName.ToLower());
                                             }
                                         }
                                     }
-                                };
-                            }
-                            Microsoft.SharePoint.SPSecurity.RunWithElevatedPrivileges(GroupAccess);
-                        }
-                        else
-                        {
-                            try
-                            {
-                                string[] gsp = group.Split(new char[] { ';' });
-                                for (int gi = 0; gi < gsp.Length; gi++)
-                                {
-                                    if (trace) lit += "<br>resolving group:" + gsp[gi];
-                                    SPGroup gr = myWeb.Groups[gsp[gi]];
-                                    foreach (SPUser user in gr.Users)
+                                    catch (Exception exc)
                                     {
-                                        if (trace) lit += "<br>-" + user.Name + "; " + user.LoginName;
-                                        GroupMemberNames.Add(user.LoginName.ToLower());
+                                        lit += "<br>Group Filter Error: " + exc.Message;
                                     }
                                 }
                             }
-                            catch (Exception exc)
+                        });
+                    }
+                    else
+                    {
+                        try
+                        {
+                            string[] gsp = group.Split(new char[] { ';' });
+                            for (int gi = 0; gi < gsp.Length; gi++)
                             {
-                                lit += "<br>Group Filter Error: " + exc.Message;
+                                if (trace) lit += "<br>resolving group:" + gsp[gi];
+                                SPGroup gr = myWeb.Groups[gsp[gi]];
+                                foreach (SPUser user in gr.Users)
+                                {
+                                    if (trace) lit += "<br>-" + user.Name + "; " + user.LoginName;
+                                    GroupMemberNames.Add(user.LoginName.ToLower());
+                                }
                             }
+                        }
+                        catch (Exception exc)
+                        {
+                            lit += "<br>Group Filter Error: " + exc.Message;
                         }
                     }
                 }
@@ -996,10 +989,8 @@ namespace LanmeVio
                         DateTime ubd = DateTime.Today;
                         DateTime tubd = DateTime.Today;
                         DateTime userDate = DateTime.Today;
-                        {
-                            if (trace) lit += "<br>fromDate=" + fd;
-                            if (trace) lit += "<br>toDate=" + td;
-                        }
+                        if (trace) lit += "<br>fromDate=" + fd;
+                        if (trace) lit += "<br>toDate=" + td;
                         bool dbOK = false;
 
                         double x = 365.25 * _AnniversaryYears;
