@@ -1315,26 +1315,26 @@ namespace LanmeVio
             }
             if (trace) lit += "<br>PersonalSpace=" + personalSpaceColumn;
             if (trace) lit += "<br>AccountName=" + accountNameColumn;
-            string brthdayProp = "SPS-Birthday";
+            string sortExpression = "SPS-Birthday";
             if (_ViewOption == ViewOptions.Birthdays)
             {
                 if (!String.IsNullOrEmpty(customDOB))
-                    brthdayProp = customDOB;
+                    sortExpression = customDOB;
             }
-            else if (!String.IsNullOrEmpty(customDOH)) brthdayProp = customDOH;
-            else brthdayProp = "SPS-HireDate";
+            else if (!String.IsNullOrEmpty(customDOH)) sortExpression = customDOH;
+            else sortExpression = "SPS-HireDate";
 
-            if (sortByHireDateNoYear) brthdayProp = "HireDateNoYear";
+            if (sortByHireDateNoYear) sortExpression = "HireDateNoYear";
 
             if (!String.IsNullOrEmpty(sortBy))
             {
-                brthdayProp = sortBy;
+                sortExpression = sortBy;
 
                 if (!String.IsNullOrEmpty(sortByDesc))
-                    brthdayProp += "," + sortByDesc;
+                    sortExpression += "," + sortByDesc;
             }
-            if (trace) lit += "<br>SortBy=" + brthdayProp;
-            myTable.DefaultView.Sort = brthdayProp;
+            if (trace) lit += "<br>SortBy=" + sortExpression;
+            myTable.DefaultView.Sort = sortExpression;
             if (!String.IsNullOrEmpty(_PropertyFilter))
             {
                 string pf = _PropertyFilter;
